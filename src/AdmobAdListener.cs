@@ -88,7 +88,7 @@ public class AdmobAdListener : MonoBehaviour
     private void RequestInterstital()
     {
         interstitial = new InterstitialAd(admobInterstitalID);
-        interstitial.OnAdClosed += Interstitial_OnAdLoaded;
+        interstitial.OnAdClosed += Interstitial_OnAdClosed;
         interstitial.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
         interstitial.OnAdLoaded += Interstitial_OnAdLoaded;
         AdRequest request = new AdRequest.Builder().Build();

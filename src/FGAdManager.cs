@@ -61,7 +61,7 @@ public class FGAdManager : MonoBehaviour
         // The "video" placement is shown only when it is ready; otherwise the call does nothing.
         if (Advertisement.IsReady("video"))
         {
-            Advertisement.Show("video");
+            Advertisement.Show("video", new ShowOptions { resultCallback = HandelResult });
         }
     }
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using TMPro;
-using DG.Tweening;
 using UnityEngine.Advertisements;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TMPro;
-using DG.Tweening;
 using UnityEngine.Advertisements;
 
 
