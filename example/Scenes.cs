@@ -1,6 +1,8 @@
 // The scene layouts, one method a scene, as the editor would lay them out: each public field of a
 // script holds an object named after the field, with the components the script uses on it.
 using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,8 +12,8 @@ public static class Scenes
     {
         Engine.Scenes.Clear();
         Add(0, "Splash", Splash);
-        Add(1, "MainMenu", () => { });
-        Add(2, "Menu", () => { });
+        Add(1, "MainMenu", Menu);
+        Add(2, "Menu", Menu);
         Add(3, "Penalty", () => { });
         Add(4, "TimeMode", () => { });
         Add(5, "Match", () => { });
@@ -35,13 +37,100 @@ public static class Scenes
         new GameObject("TorvonoUnityAd").AddComponent<TorvonoUnityAd>();
         var first = new GameObject("FirstScene").AddComponent<FirstScene>();
         first.Loading = new GameObject("Loading");
-        first.fill = Image("fill");
+        first.fill = With<Image>("fill");
     }
 
-    static GameObject Image(string name)
+    /// <summary>
+    /// Scenes 1 and 2: team choice, mode choice, the keeper menu, the opponent picker, two pulsing
+    /// buttons and the circling camera. One button sound, loading screen and popup serve the menu.
+    /// </summary>
+    public static void Menu()
+    {
+        var country = Make("CountrySelection").AddComponent<CountrySelection>();
+        country.Countries = Many("Countries", 16, Make);
+        country.CSelectionPanel = Make("CSelectionPanel");
+        country.ModeSelectionPanel = Make("ModeSelectionPanel", false);
+        var mode = country.ModeSelectionPanel.AddComponent<ModeSelection1>();
+        mode.TeamSelection = country.CSelectionPanel;
+        mode.ModeSelection = Make("modeSelection", false);
+        mode.Levelselection2 = Make("Levelselection2", false);
+
+        var keeper = Make("LevelSelection").AddComponent<LevelSelection>();
+        keeper.level = Many("level", 20, Stage);
+        keeper.locks = Many("locks", 20, Make);
+        keeper.level2 = Many("level2", 16, Stage);
+        keeper.locks2 = Many("locks2", 16, Make);
+        keeper.loadingfill = With<Image>("loadingfill");
+        keeper.loadingpanel = Make("loadingpanel", false);
+        keeper.levelselection = Make("levelselection", false);
+        keeper.Buttonsound = With<AudioSource>("Buttonsound");
+        keeper.modeSelection = mode.ModeSelection;
+        keeper.popup = Make("popup", false);
+        keeper.CSelection = country.CSelectionPanel;
+        keeper.vsSelection = Make("vsSelection", false);
+        Fill(keeper);
+
+        var opponent = mode.Levelselection2.AddComponent<LevelSelection2>();
+        opponent.level = Many("LevelSelection2.level", 16, Stage);
+        opponent.icons = Many("icons", 16, With<Image>);
+        opponent.locks = Many("LevelSelection2.locks", 16, Make);
+        opponent.countriesnamesprites = Sprites("countriesnamesprites", 16);
+        opponent.flagsprites = Sprites("flagsprites", 16);
+        opponent.loadingfill = keeper.loadingfill;
+        opponent.loadingpanel = keeper.loadingpanel;
+        opponent.Buttonsound = keeper.Buttonsound;
+        opponent.countryselection = country.CSelectionPanel;
+        opponent.CountryName = With<Image>("CountryName");
+        opponent.Flag = With<Image>("Flag");
+        opponent.videobtn = Make("LevelSelection2.videobtn");
+        opponent.popup = keeper.popup;
+        Fill(opponent);
+
+        Make("PlayButton").AddComponent<Buttoneffect>();
+        new GameObject("GoalButton") { tag = "goal" }.AddComponent<Buttoneffect>();
+        var orbit = Make("MenuCamera").AddComponent<cameffect>();
+        orbit.transform.localPosition = new Vector3(0, 0, -10);
+        orbit.target = Make("target");
+    }
+
+    /// <summary>A stage button: locked (its Button off) and waiting off screen to slide in.</summary>
+    static GameObject Stage(string name)
+    {
+        var o = With<Button>(name);
+        o.GetComponent<Button>().enabled = false;
+        o.transform.localPosition = new Vector3(373, 0, 0);
+        return o;
+    }
+
+    static GameObject Make(string name) { return new GameObject(name); }
+
+    static GameObject Make(string name, bool active) { return new GameObject(name) { activeSelf = active }; }
+
+    static GameObject With<T>(string name) where T : Component, new()
     {
         var o = new GameObject(name);
-        o.AddComponent<Image>();
+        o.AddComponent<T>();
         return o;
+    }
+
+    static GameObject[] Many(string name, int count, Func<string, GameObject> make)
+    {
+        return Enumerable.Range(0, count).Select(i => make(name + "[" + i + "]")).ToArray();
+    }
+
+    static Sprite[] Sprites(string name, int count)
+    {
+        return Enumerable.Range(0, count).Select(i => new Sprite { name = name + "[" + i + "]" }).ToArray();
+    }
+
+    /// <summary>Gives each public GameObject, Sprite or Texture field still empty a plain one named after it.</summary>
+    static void Fill(MonoBehaviour script)
+    {
+        foreach (var field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.GetValue(script) == null))
+        {
+            if (field.FieldType == typeof(GameObject)) field.SetValue(script, Make(field.Name));
+            if (field.FieldType == typeof(Sprite)) field.SetValue(script, new Sprite { name = field.Name });
+            if (field.FieldType == typeof(Texture)) field.SetValue(script, new Texture { name = field.Name });
+        }
     }
 }

@@ -216,6 +216,7 @@ public class LevelSelection : MonoBehaviour {
 
 	public void ShowRewardedAd(int a)
 	{
+		addnumber = a;
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
 			var options = new ShowOptions {resultCallback = HandleShowResult};
@@ -227,9 +228,6 @@ public class LevelSelection : MonoBehaviour {
 			Invoke ("active_false", 1f);
 
 		}
-		// Set after Show is called; a result that came back before this line would read the
-		// previous mode.
-		addnumber = a;
 	}
 
 	private void HandleShowResult(ShowResult result)

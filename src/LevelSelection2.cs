@@ -53,8 +53,8 @@ public class LevelSelection2 : MonoBehaviour {
 		Selectedicon.transform.SetParent (level [levelunlock-1].transform);
 		Selectedicon.transform.localPosition = new Vector3 (0, 0, 0);
 		iTween.ScaleTo(Selectedicon, iTween.Hash("x", 9, "y", 9, "z", 9, "islocal", true, "time", .5f, "easeType",iTween.EaseType.linear,"looptype",iTween.LoopType.pingPong));
-		// Sets "level" to the latest unlocked country, while Play later writes "level3" instead.
-		PlayerPrefs.SetInt ("level",levelunlock);
+		// Points "level3", the key the match reads, at the latest unlocked country.
+		PlayerPrefs.SetInt ("level3",levelunlock);
 		selected = true;
 
 		CountryName.GetComponent<Image>().sprite = countriesnamesprites[levelunlock-1];

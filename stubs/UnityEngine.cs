@@ -29,7 +29,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        public bool activeSelf { get; private set; } = true;
+        public bool activeSelf { get; internal set; } = true;
         public readonly Transform transform;
         internal readonly List<Component> components = new List<Component>();
         internal bool kept, destroyed;

@@ -20,6 +20,19 @@ static class Play
         Engine.Load(0);
     }
 
+    /// <summary>Launches, saves the given progress, and waits for the menu that scene 0 loads at 5 s.</summary>
+    public static void Menu(params (string key, int value)[] saved)
+    {
+        Launch();
+        foreach (var (key, value) in saved) PlayerPrefs.SetInt(key, value);
+        Engine.Run(5.1f);
+    }
+
+    public static T Script<T>() where T : class
+    {
+        return Engine.Objects.SelectMany(o => o.GetComponents<T>()).First();
+    }
+
     public static GameObject Find(string name) { return Engine.Objects.LastOrDefault(o => o.name == name); }
 
     public static int Said(string line) { return Engine.Log.Count(l => l == line); }
