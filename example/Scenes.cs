@@ -14,8 +14,8 @@ public static class Scenes
         Add(0, "Splash", Splash);
         Add(1, "MainMenu", Menu);
         Add(2, "Menu", Menu);
-        Add(3, "Penalty", () => { });
-        Add(4, "TimeMode", () => { });
+        Add(3, "Penalty", Penalty);
+        Add(4, "TimeMode", TimeMode);
         Add(5, "Match", () => { });
     }
 
@@ -92,6 +92,75 @@ public static class Scenes
         orbit.transform.localPosition = new Vector3(0, 0, -10);
         orbit.target = Make("target");
     }
+
+    /// <summary>Scene 3: the penalty round, with its countdown and its versus intro.</summary>
+    public static void Penalty()
+    {
+        var round = Make("GoalKeeperScene").AddComponent<GoalKeeperScene>();
+        Keeper(round);
+        round.lvlcomplete = Many("lvlcomplete", 3, Make);
+        Set(round, "BallLeftText balltosavetext", With<Text>);
+        Set(round, "LevelCompletePopup WelDone firepar StartAnim1 StartAnim2 VSObj", Hidden);
+        Set(round, "Ai_Flag My_Flag My_Name Ai_Name Ai_Flag2 My_Flag2 My_Name2 Ai_Name2", With<Image>);
+        round.Ai_flagList = Sprites("Ai_flagList", 16);
+        round.My_flagList = Sprites("My_flagList", 16);
+        round.My_NameList = Sprites("My_NameList", 16);
+        round.Ai_NameList = Sprites("Ai_NameList", 16);
+        Fill(round);
+    }
+
+    /// <summary>Scene 4: the timed round; its ball carries the kit's shooter.</summary>
+    public static void TimeMode()
+    {
+        var round = Make("TimeLaps").AddComponent<TimeLaps>();
+        Keeper(round);
+        round.TimePlusSprite = Many("TimePlusSprite", 3, Banner);
+        round.ScorePlusSprite = Many("ScorePlusSprite", 5, Banner);
+        round.DropSprites = Many("DropSprites", 5, Hidden);
+        Set(round, "Time_text HScore_Text Score_Text BallsavedText2 HScore_Text2 Score_Text2", With<Text>);
+        round.newhighest = Hidden("newhighest");
+        round.BallObj = With<ShootAI>("BallObj");
+        Fill(round);
+    }
+
+    /// <summary>What both keeper rounds hold under the same field names.</summary>
+    static void Keeper(MonoBehaviour round)
+    {
+        Set(round, "three two one go", name => Shrunk(With<AudioSource>(name)));
+        Set(round, "save", name => Many(name, 4, Banner));
+        Set(round, "fail", name => Many(name, 2, Banner));
+        Set(round, "lvlfailobj", name => Many(name, 3, Make));
+        Set(round, "pausepopup timeandpause GameOverPopup Controlles popup soundlogic", Hidden);
+        Set(round, "cam1", name => With<Camera>(name));
+        Set(round, "BallsavedText", With<Text>);
+        Set(round, "Buttonsound", With<AudioSource>);
+        var textures = Enumerable.Range(0, 4).Select(i => new Texture { name = "Gtextures[" + i + "]" }).ToArray();
+        Set(round, "Gtextures", name => textures);
+        var keeper = With<SkinnedMeshRenderer>("Gkeeper");
+        keeper.GetComponent<SkinnedMeshRenderer>().materials = new[] { new Material(), new Material(), new Material() };
+        Set(round, "Gkeeper", name => keeper);
+        Set(round, "Gkeeper2", With<SkinnedMeshRenderer>);
+        var kick = Make("kick").AddComponent<Animation>();
+        kick.AddClip("kick");
+        Set(round, "kick", name => kick);
+    }
+
+    /// <summary>Sets each named field of the script to what make gives for that name.</summary>
+    static void Set(MonoBehaviour script, string names, Func<string, object> make)
+    {
+        foreach (var name in names.Split(' ')) script.GetType().GetField(name).SetValue(script, make(name));
+    }
+
+    /// <summary>A banner or pop-in sprite: shrunk to nothing until a script scales it up.</summary>
+    static GameObject Banner(string name) { return Shrunk(Make(name)); }
+
+    static GameObject Shrunk(GameObject o)
+    {
+        o.transform.localScale = Vector3.zero;
+        return o;
+    }
+
+    static GameObject Hidden(string name) { return Make(name, false); }
 
     /// <summary>A stage button: locked (its Button off) and waiting off screen to slide in.</summary>
     static GameObject Stage(string name)

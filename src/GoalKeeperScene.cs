@@ -37,6 +37,7 @@ public class GoalKeeperScene : MonoBehaviour {
 	public GameObject Gkeeper;
 	public GameObject Gkeeper2;
 	public GameObject soundlogic;
+	public GameObject Buttonsound;
 
 	public GameObject StartAnim1;
 	public GameObject StartAnim2;
@@ -567,7 +568,7 @@ public class GoalKeeperScene : MonoBehaviour {
 		FGAdManager.instance.RateUs ();
 	}
 	public void Sound(){
-
+		Buttonsound.GetComponent<AudioSource> ().Play ();
 	}
 
 	public void ShowRewardedAd()

@@ -25,6 +25,7 @@ public class TimeLaps : MonoBehaviour
     public GameObject three, two, one, go;
     public GameObject Controlles, FootballObjs, popup, Gkeeper, Gkeeper2;
     public GameObject soundlogic;
+    public GameObject Buttonsound;
     public GameObject HScore_Text, Score_Text, BallsavedText2,HScore_Text2, Score_Text2, BallObj, DropDown;
     public GameObject newhighest;
     public Animation kick;
@@ -181,6 +182,10 @@ public class TimeLaps : MonoBehaviour
                 // The target is set once per bonus, e.g. score 30 with multiplier 3 gives 60.
                 scoreb = (int)VariableManager.score + (10*scoremutiplier);
                 doonce = false;
+                if (scoremutiplier < 5)
+                {
+                    scoremutiplier++;
+                }
             }
             if(scorea<scoreb)
             {
@@ -196,8 +201,8 @@ public class TimeLaps : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the bonus for the current streak and then advances the multiplier, capped at 5;
-    /// DropSprites and ScorePlusSprite need at least five entries.
+    /// Shows the bonus for the current streak; FixedUpdate adds it and then advances the
+    /// multiplier, capped at 5. DropSprites and ScorePlusSprite need at least five entries.
     /// </summary>
     void ScorePlus()
     {
@@ -214,10 +219,6 @@ public class TimeLaps : MonoBehaviour
         Addscore = true;
         
         doonce = true;
-        if (scoremutiplier < 5)
-        {
-            scoremutiplier++;
-        }
     }
 
     /// <summary>
@@ -352,7 +353,7 @@ public class TimeLaps : MonoBehaviour
     }
     public void Sound()
     {
-        
+        Buttonsound.GetComponent<AudioSource>().Play();
     }
 
     /// <summary>
