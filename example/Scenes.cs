@@ -16,7 +16,7 @@ public static class Scenes
         Add(2, "Menu", Menu);
         Add(3, "Penalty", Penalty);
         Add(4, "TimeMode", TimeMode);
-        Add(5, "Match", () => { });
+        Add(5, "Match", Match);
     }
 
     static void Add(int number, string name, Action layout)
@@ -74,8 +74,8 @@ public static class Scenes
         opponent.level = Many("LevelSelection2.level", 16, Stage);
         opponent.icons = Many("icons", 16, With<Image>);
         opponent.locks = Many("LevelSelection2.locks", 16, Make);
-        opponent.countriesnamesprites = Sprites("countriesnamesprites", 16);
-        opponent.flagsprites = Sprites("flagsprites", 16);
+        opponent.countriesnamesprites = Assets<Sprite>("countriesnamesprites", 16);
+        opponent.flagsprites = Assets<Sprite>("flagsprites", 16);
         opponent.loadingfill = keeper.loadingfill;
         opponent.loadingpanel = keeper.loadingpanel;
         opponent.Buttonsound = keeper.Buttonsound;
@@ -102,10 +102,10 @@ public static class Scenes
         Set(round, "BallLeftText balltosavetext", With<Text>);
         Set(round, "LevelCompletePopup WelDone firepar StartAnim1 StartAnim2 VSObj", Hidden);
         Set(round, "Ai_Flag My_Flag My_Name Ai_Name Ai_Flag2 My_Flag2 My_Name2 Ai_Name2", With<Image>);
-        round.Ai_flagList = Sprites("Ai_flagList", 16);
-        round.My_flagList = Sprites("My_flagList", 16);
-        round.My_NameList = Sprites("My_NameList", 16);
-        round.Ai_NameList = Sprites("Ai_NameList", 16);
+        round.Ai_flagList = Assets<Sprite>("Ai_flagList", 16);
+        round.My_flagList = Assets<Sprite>("My_flagList", 16);
+        round.My_NameList = Assets<Sprite>("My_NameList", 16);
+        round.Ai_NameList = Assets<Sprite>("Ai_NameList", 16);
         Fill(round);
     }
 
@@ -123,6 +123,26 @@ public static class Scenes
         Fill(round);
     }
 
+    /// <summary>Scene 5: the match, its clock and the kit's match state and camera.</summary>
+    public static void Match()
+    {
+        Make("InGameState").AddComponent<InGameState_Script>();
+        var match = Make("Controller").AddComponent<Controller>();
+        match.CNames = Assets<Sprite>("CNames", 16);
+        match.Cflags = Assets<Sprite>("Cflags", 16);
+        match.grassimages = Assets<Sprite>("grassimages", 5);
+        match.grasstextures = Assets<Texture>("grasstextures", 5);
+        Set(match, "CName CFlag CName2 CFlag2 CName3 CFlag3 CName4 CFlag4 Sprintfill GrassImage", With<Image>);
+        Set(match, "ControlCanvas PausePopup TimeAndPause Playbtn YOUWINPOPUP YOULOSEPOPUP MATCHTIEPOPUP StartAnim2", Hidden);
+        match.Cam = With<Camera_Script>("Cam");
+        match.GameCam = With<Camera>("GameCam");
+        match.GameCam.GetComponent<Camera>().enabled = false;
+        match.Buttonsound = With<AudioSource>("Buttonsound");
+        match.GrassObj = With<MeshRenderer>("GrassObj");
+        match.TimeObj = With<Text>("TimeObj").AddComponent<ScorerTimeHUD>();
+        Fill(match);
+    }
+
     /// <summary>What both keeper rounds hold under the same field names.</summary>
     static void Keeper(MonoBehaviour round)
     {
@@ -134,8 +154,7 @@ public static class Scenes
         Set(round, "cam1", name => With<Camera>(name));
         Set(round, "BallsavedText", With<Text>);
         Set(round, "Buttonsound", With<AudioSource>);
-        var textures = Enumerable.Range(0, 4).Select(i => new Texture { name = "Gtextures[" + i + "]" }).ToArray();
-        Set(round, "Gtextures", name => textures);
+        Set(round, "Gtextures", name => Assets<Texture>(name, 4));
         var keeper = With<SkinnedMeshRenderer>("Gkeeper");
         keeper.GetComponent<SkinnedMeshRenderer>().materials = new[] { new Material(), new Material(), new Material() };
         Set(round, "Gkeeper", name => keeper);
@@ -187,9 +206,9 @@ public static class Scenes
         return Enumerable.Range(0, count).Select(i => make(name + "[" + i + "]")).ToArray();
     }
 
-    static Sprite[] Sprites(string name, int count)
+    static T[] Assets<T>(string name, int count) where T : UnityEngine.Object, new()
     {
-        return Enumerable.Range(0, count).Select(i => new Sprite { name = name + "[" + i + "]" }).ToArray();
+        return Enumerable.Range(0, count).Select(i => new T { name = name + "[" + i + "]" }).ToArray();
     }
 
     /// <summary>Gives each public GameObject, Sprite or Texture field still empty a plain one named after it.</summary>

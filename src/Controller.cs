@@ -282,7 +282,7 @@ public class Controller : MonoBehaviour
         // Scene 5 is the match scene and scene 2 is the menu; the lines after LoadLevel in these
         // methods still run.
         Application.LoadLevel(5);
-        PlayerPrefs.SetInt("level", PlayerPrefs.GetInt("level") + 1);
+        PlayerPrefs.SetInt("level3", PlayerPrefs.GetInt("level3") + 1);
     }
 
     public void Menu()

@@ -54,6 +54,19 @@ static class Play
         return Script<TimeLaps>();
     }
 
+    /// <summary>Picks the team, then reaches the match against opponent, or the latest unlocked one.</summary>
+    public static Controller Match(int team = 1, int opponent = 0, params (string key, int value)[] saved)
+    {
+        Menu(saved);
+        Script<CountrySelection>().CountriesButton(team);
+        Script<ModeSelection1>().SoccerMatch();
+        Engine.Frame();
+        if (opponent > 0) Script<LevelSelection2>().Play(opponent);
+        Script<LevelSelection2>().Next();
+        Engine.Run(0.12f);
+        return Script<Controller>();
+    }
+
     /// <summary>A shot as the kit reports it, a save or a goal, then 1.5 s for the reaction to end.</summary>
     public static void Shot(bool saved)
     {
