@@ -147,7 +147,7 @@ namespace UnityEngine
         public Transform parent { get; private set; }
         Vector3 forward = new Vector3(0, 0, 1);
 
-        public Vector3 position { get { return localPosition; } set { localPosition = value; } }
+        public Vector3 position { get { return localPosition; } }
         public void SetParent(Transform parent) { this.parent = parent; }
         public void LookAt(Transform target) { forward = (target.position - position).normalized; }
         public void Rotate(Vector3 eulers) { eulerAngles = eulerAngles + eulers; }
@@ -220,7 +220,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material[] materials = { new Material() };
-        public Material material { get { return materials[0]; } set { materials[0] = value; } }
+        public Material material { get { return materials[0]; } }
     }
 
     public class MeshRenderer : Renderer { }
