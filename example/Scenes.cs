@@ -151,7 +151,9 @@ public static class Scenes
         Set(round, "fail", name => Many(name, 2, Banner));
         Set(round, "lvlfailobj", name => Many(name, 3, Make));
         Set(round, "pausepopup timeandpause GameOverPopup Controlles popup soundlogic", Hidden);
-        Set(round, "cam1", name => With<Camera>(name));
+        var view = With<Camera>("cam1");
+        view.GetComponent<Camera>().enabled = false;
+        Set(round, "cam1", name => view);
         Set(round, "BallsavedText", With<Text>);
         Set(round, "Buttonsound", With<AudioSource>);
         Set(round, "Gtextures", name => Assets<Texture>(name, 4));
