@@ -139,12 +139,16 @@ public class Controller : MonoBehaviour
             SprintOff();
         }
         // The meter drains at 0.1 per second, so a full meter lasts about 10 s, and refills at
-        // 0.02 per second, so an empty one takes about 50 s.
+        // 0.02 per second, so an empty one takes about 50 s. An empty meter ends the sprint.
         if (Sprintbool)
         {
             if (SprintValue > 0)
             {
                 SprintValue -= Time.deltaTime * 0.1f;
+            }
+            else
+            {
+                SprintOff();
             }
         }
         else

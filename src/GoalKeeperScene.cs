@@ -466,11 +466,11 @@ public class GoalKeeperScene : MonoBehaviour {
 	}
 	/// <summary>
 	/// The scene is reloaded before the level number is bumped; the new value is still stored
-	/// before the next scene's Awake reads it.
+	/// before the next scene's Awake reads it. The last level (20, or 16 in versus) is played again.
 	/// </summary>
 	public void NextLevel(){
 		Application.LoadLevel (3);
-		PlayerPrefs.SetInt ("level", PlayerPrefs.GetInt ("level") + 1);
+		PlayerPrefs.SetInt ("level", Mathf.Min (PlayerPrefs.GetInt ("level") + 1, VariableManager.LevelMode == 2 ? 16 : 20));
 	}
 
 	/// <summary>
@@ -501,9 +501,9 @@ public class GoalKeeperScene : MonoBehaviour {
 	{
 		if(VariableManager.LevelMode==1)
 		{
-			// The last level of each mode (20, or 16 in versus) is excluded, so winning it shows
-			// no complete popup.
-			if (LevelNumber < 20) {
+			// The last level of each mode (20, or 16 in versus) shows the complete popup but
+			// unlocks nothing past itself.
+			if (LevelNumber <= 20) {
 
 
 
@@ -515,7 +515,7 @@ public class GoalKeeperScene : MonoBehaviour {
 				}
 
 				if (LevelNumber == levelunlock) {
-					PlayerPrefs.SetInt ("levelunlock",levelunlock + 1);
+					PlayerPrefs.SetInt ("levelunlock",Mathf.Min (levelunlock + 1, 20));
 				} else {
 					WelDone.SetActive (true);
 				}
@@ -530,7 +530,7 @@ public class GoalKeeperScene : MonoBehaviour {
 		}
 		else if(VariableManager.LevelMode==2)
 		{
-			if (LevelNumber < 16) {
+			if (LevelNumber <= 16) {
 
 
 
@@ -542,7 +542,7 @@ public class GoalKeeperScene : MonoBehaviour {
 				}
 
 				if (LevelNumber == levelunlock2) {
-					PlayerPrefs.SetInt ("levelunlock2",levelunlock2 + 1);
+					PlayerPrefs.SetInt ("levelunlock2",Mathf.Min (levelunlock2 + 1, 16));
 				} else {
 					WelDone.SetActive (true);
 				}
@@ -607,10 +607,11 @@ public class GoalKeeperScene : MonoBehaviour {
 		popup.SetActive (false);
 	}
 	/// <summary>
-	/// Skips to the next level by raising "level" without changing "levelunlock".
+	/// Skips to the next level by raising "level" without changing "levelunlock"; the last level
+	/// (20, or 16 in versus) is played again.
 	/// </summary>
 	void unlock_Car(){
 		Application.LoadLevel (3);
-		PlayerPrefs.SetInt ("level", PlayerPrefs.GetInt ("level") + 1);
+		PlayerPrefs.SetInt ("level", Mathf.Min (PlayerPrefs.GetInt ("level") + 1, VariableManager.LevelMode == 2 ? 16 : 20));
 	}
 }

@@ -174,6 +174,11 @@ namespace UnityEngine
         public static int Range(int min, int max) { return source.Next(min, max); }
     }
 
+    public static class Mathf
+    {
+        public static int Min(int a, int b) { return a < b ? a : b; }
+    }
+
     public enum KeyCode { O }
 
     public static class Input

@@ -110,7 +110,7 @@ public class KeeperRoundTests
 
     [Theory]
     [InlineData(2, false, "levelunlock", 5, 5, true, true)]
-    [InlineData(20, false, "levelunlock", 20, 20, false, false)]
+    [InlineData(20, false, "levelunlock", 20, 20, true, false)]
     [InlineData(3, true, "levelunlock2", 3, 4, true, false)]
     public void WinUnlocksOnlyTheHighestStageAndNotTheLast(int level, bool versus, string key, int unlocked, int after, bool popup, bool welDone)
     {
@@ -121,6 +121,20 @@ public class KeeperRoundTests
         Assert.Equal(popup, round.LevelCompletePopup.activeSelf);
         Assert.Equal(welDone, round.WelDone.activeSelf);
         Assert.Equal(after, PlayerPrefs.GetInt(key));
+    }
+
+    [Theory]
+    [InlineData(20, false)]
+    [InlineData(16, true)]
+    public void NextLevelAndSkipPlayTheLastLevelAgain(int level, bool versus)
+    {
+        Play.Penalty(level, versus).NextLevel();
+        Engine.Run(0.1f);
+        Assert.Equal(level, PlayerPrefs.GetInt("level"));
+        Play.Script<GoalKeeperScene>().ShowRewardedAd();
+        Engine.Run(0.1f);
+        Assert.Equal(level, PlayerPrefs.GetInt("level"));
+        Assert.Equal(3, Play.Said("scene 3 Penalty"));
     }
 
     [Fact]

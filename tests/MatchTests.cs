@@ -57,15 +57,13 @@ public class MatchTests
     }
 
     [Fact]
-    public void SprintMeterDoesNotStartWhenEmpty()
+    public void SprintEndsWhenTheMeterIsEmpty()
     {
         var match = Play.Match();
         match.Sprint();
         Engine.Run(10.1f);
-        Assert.True(match.Sprintfill.GetComponent<Image>().fillAmount <= 0);
-        match.SprintOff();
-        match.Sprint();
         Assert.False(VariableManager.Sprint);
+        Assert.True(match.Sprintfill.GetComponent<Image>().fillAmount < 0.01f);
     }
 
     [Fact]
