@@ -176,7 +176,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static int Min(int a, int b) { return a < b ? a : b; }
+        public static int Min(int a, int b) { return System.Math.Min(a, b); }
     }
 
     public enum KeyCode { O }
