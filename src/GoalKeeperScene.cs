@@ -68,8 +68,8 @@ public class GoalKeeperScene : MonoBehaviour {
 	public Sprite[]Ai_NameList;
 
 	private int TimeBoastcount;
-	private int c;
-	private int b;
+	private int saveIndex;
+	private int failIndex;
 	public static float time_count=60;
 	private bool Starttime;
 	private bool timecheck;
@@ -127,11 +127,11 @@ public class GoalKeeperScene : MonoBehaviour {
 		// The kick clip runs at half speed, so one kick takes twice its authored length.
 		kick["kick"].speed=0.5f;
 		Levelsconditions ();
-		int randomnumbr=Random.Range (0,4);
+		int textureIndex=Random.Range (0,4);
 		// Range(0,4) excludes 4, so Gtextures needs at least four entries; both keeper models get
 		// the same texture.
-		Gkeeper.GetComponent<SkinnedMeshRenderer>().materials[2].mainTexture=Gtextures[randomnumbr];
-		Gkeeper2.GetComponent<SkinnedMeshRenderer>().material.mainTexture=Gtextures[randomnumbr];
+		Gkeeper.GetComponent<SkinnedMeshRenderer>().materials[2].mainTexture=Gtextures[textureIndex];
+		Gkeeper2.GetComponent<SkinnedMeshRenderer>().material.mainTexture=Gtextures[textureIndex];
 
 		FGAdManager.instance.HideBanner();
 	}
@@ -398,8 +398,8 @@ public class GoalKeeperScene : MonoBehaviour {
 
 			// save needs at least four entries and fail at least two, matching the exclusive upper
 			// bounds.
-			c=Random.Range(0,4);
-			iTween.ScaleTo(save[c], iTween.Hash("x", .8, "y", .8, "z", 1, "islocal", true, "time", .5f, "easeType", iTween.EaseType.linear));
+			saveIndex=Random.Range(0,4);
+			iTween.ScaleTo(save[saveIndex], iTween.Hash("x", .8, "y", .8, "z", 1, "islocal", true, "time", .5f, "easeType", iTween.EaseType.linear));
 
 			// After one second all popups shrink back to zero and both flags clear, ready for the
 			// next shot.
@@ -413,8 +413,8 @@ public class GoalKeeperScene : MonoBehaviour {
 
 		if (VariableManager.goaldone==true && VariableManager.doonce==true) {
 			firepar.SetActive (true);
-			b=Random.Range(0,2);
-			iTween.ScaleTo(fail[b], iTween.Hash("x", .8, "y", .8, "z", 1, "islocal", true, "time", .5f, "easeType", iTween.EaseType.linear));
+			failIndex=Random.Range(0,2);
+			iTween.ScaleTo(fail[failIndex], iTween.Hash("x", .8, "y", .8, "z", 1, "islocal", true, "time", .5f, "easeType", iTween.EaseType.linear));
 
 			Invoke("TurnOffGoalEffect",1f);
 

@@ -68,9 +68,9 @@ public class TimeLaps : MonoBehaviour
         
         // Random.Range with ints excludes the upper bound, so this picks 0 to 3 and Gtextures
         // needs at least four entries.
-        int gker = UnityEngine.Random.Range(0, 4);
-        Gkeeper.GetComponent<SkinnedMeshRenderer>().materials[2].mainTexture = Gtextures[gker];
-        Gkeeper2.GetComponent<SkinnedMeshRenderer>().material.mainTexture = Gtextures[gker];
+        int textureIndex = UnityEngine.Random.Range(0, 4);
+        Gkeeper.GetComponent<SkinnedMeshRenderer>().materials[2].mainTexture = Gtextures[textureIndex];
+        Gkeeper2.GetComponent<SkinnedMeshRenderer>().material.mainTexture = Gtextures[textureIndex];
         FGAdManager.instance.HideBanner();
     }
     IEnumerator StartEffect()
