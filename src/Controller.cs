@@ -31,7 +31,7 @@ public class Controller : MonoBehaviour
     public GameObject StartAnim2;
     int LevelNumber, levelunlock;
     public Texture[] grasstextures;
-    int a;
+    int grassIndex;
     private float time_count = 60f;
     private bool once = true;
     bool Sprintbool;
@@ -80,31 +80,31 @@ public class Controller : MonoBehaviour
 
 
     /// <summary>
-    /// c == 1 steps forward and any other value steps back. The index wraps within 0..4, so a = 4
-    /// forward gives 0, and both texture arrays need at least five entries.
+    /// c == 1 steps forward and any other value steps back. The index wraps within 0..4, so
+    /// grassIndex = 4 forward gives 0, and both texture arrays need at least five entries.
     /// </summary>
     public void GrassChange(int c)
     {
         if (c == 1)
         {
-            if (a < 4)
+            if (grassIndex < 4)
             {
-                a++;
+                grassIndex++;
             }
-            else { a = 0; }
+            else { grassIndex = 0; }
         }
         else
         {
-            if (a > 0)
+            if (grassIndex > 0)
             {
-                a--;
+                grassIndex--;
             }
-            else { a = 4; }
+            else { grassIndex = 4; }
         }
 
 
-        GrassObj.GetComponent<MeshRenderer>().material.mainTexture = grasstextures[a];
-        GrassImage.GetComponent<Image>().sprite = grassimages[a];
+        GrassObj.GetComponent<MeshRenderer>().material.mainTexture = grasstextures[grassIndex];
+        GrassImage.GetComponent<Image>().sprite = grassimages[grassIndex];
     }
 
 
