@@ -26,7 +26,7 @@ public class LevelSelection : MonoBehaviour {
 	private int levelunlock;
 	private int levelunlock2;
 	private AsyncOperation asyncop;
-	private bool isok;
+	private bool isLoading;
 	private float t=0.2f;
 	private int addnumber=1;
 
@@ -95,7 +95,7 @@ public class LevelSelection : MonoBehaviour {
 	/// it is done.
 	/// </summary>
 	void Update () {
-		if (isok) {
+		if (isLoading) {
 			if (asyncop.isDone) {
 				loadingfill.GetComponent<Image> ().fillAmount = 1;
 			} else {
@@ -114,7 +114,7 @@ public class LevelSelection : MonoBehaviour {
 		asyncop = Application.LoadLevelAsync(3);
 		loadingpanel.SetActive (true);
 		levelselection.SetActive (false);
-		isok = true;
+		isLoading = true;
 		print (a);
 
 		FGAdManager.instance.ShowInterstatial ();
@@ -174,7 +174,7 @@ public class LevelSelection : MonoBehaviour {
 		asyncop = Application.LoadLevelAsync(4);
 		loadingpanel.SetActive (true);
 		modeSelection.SetActive (false);
-		isok = true;
+		isLoading = true;
 
 	}
 	public void Backtomoods(){

@@ -30,7 +30,7 @@ public class LevelSelection2 : MonoBehaviour {
 	public Sprite greenicon;
 
 	[HideInInspector]
-    private bool isok;
+    private bool isLoading;
 	private bool selected = true;
 	void Start () {
 		Time.timeScale=1f;
@@ -78,7 +78,7 @@ public class LevelSelection2 : MonoBehaviour {
 	
 
 	void Update () {
-		if (isok) {
+		if (isLoading) {
 			print ("bar");
 			if (asyncop.isDone) {
 				loadingfill.GetComponent<Image> ().fillAmount = 1;
@@ -135,7 +135,7 @@ public class LevelSelection2 : MonoBehaviour {
 			
 			loadingpanel.SetActive (true);
 
-			isok = true;
+			isLoading = true;
 			FGAdManager.instance.ShowUnityAD ();
 		}
 
