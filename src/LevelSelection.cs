@@ -28,7 +28,7 @@ public class LevelSelection : MonoBehaviour {
 	private AsyncOperation asyncop;
 	private bool isLoading;
 	private float t=0.2f;
-	private int addnumber=1;
+	private int rewardMode=1;
 
 	void Start () {
 		Time.timeScale=1f;
@@ -216,7 +216,7 @@ public class LevelSelection : MonoBehaviour {
 
 	public void ShowRewardedAd(int a)
 	{
-		addnumber = a;
+		rewardMode = a;
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
 			var options = new ShowOptions {resultCallback = HandleShowResult};
@@ -248,15 +248,15 @@ public class LevelSelection : MonoBehaviour {
 		popup.SetActive (false);
 	}
 	/// <summary>
-	/// addnumber 1 is level mode and 2 is versus. The next level is played and its unlock saved
+	/// rewardMode 1 is level mode and 2 is versus. The next level is played and its unlock saved
 	/// together.
 	/// </summary>
 	void unlock_Car(){
-		if (addnumber == 1) {
+		if (rewardMode == 1) {
 			Play (levelunlock + 1);
 			PlayerPrefs.SetInt ("levelunlock", levelunlock + 1);
 		}
-		if (addnumber == 2) {
+		if (rewardMode == 2) {
 			Play (levelunlock2 + 1);
 			PlayerPrefs.SetInt ("levelunlock2", levelunlock2 + 1);
 
