@@ -594,7 +594,7 @@ public class GoalKeeperScene : MonoBehaviour {
 		switch (result)
 		{
 		case ShowResult.Finished:
-			unlock_Car ();
+			unlock_Level ();
 			break;
 		case ShowResult.Skipped:
 			break;
@@ -610,7 +610,7 @@ public class GoalKeeperScene : MonoBehaviour {
 	/// Skips to the next level by raising "level" without changing "levelunlock"; the last level
 	/// (20, or 16 in versus) is played again.
 	/// </summary>
-	void unlock_Car(){
+	void unlock_Level(){
 		Application.LoadLevel (3);
 		PlayerPrefs.SetInt ("level", Mathf.Min (PlayerPrefs.GetInt ("level") + 1, VariableManager.LevelMode == 2 ? 16 : 20));
 	}

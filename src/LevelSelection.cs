@@ -235,7 +235,7 @@ public class LevelSelection : MonoBehaviour {
 		switch (result)
 		{
 		case ShowResult.Finished:
-			unlock_Car ();
+			unlock_Level ();
 			break;
 		case ShowResult.Skipped:
 			break;
@@ -251,7 +251,7 @@ public class LevelSelection : MonoBehaviour {
 	/// rewardMode 1 is level mode and 2 is versus. The next level is played and its unlock saved
 	/// together.
 	/// </summary>
-	void unlock_Car(){
+	void unlock_Level(){
 		if (rewardMode == 1) {
 			Play (levelunlock + 1);
 			PlayerPrefs.SetInt ("levelunlock", levelunlock + 1);

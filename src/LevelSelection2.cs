@@ -171,7 +171,7 @@ public class LevelSelection2 : MonoBehaviour {
 		switch (result)
 		{
 		case ShowResult.Finished:
-			unlock_Car ();
+			unlock_Level ();
 			break;
 		case ShowResult.Skipped:
 			break;
@@ -186,7 +186,7 @@ public class LevelSelection2 : MonoBehaviour {
 	/// <summary>
 	/// Points "level3" at the newly unlocked stage before loading, then saves the unlock.
 	/// </summary>
-	void unlock_Car(){
+	void unlock_Level(){
 		PlayerPrefs.SetInt ("level3", levelunlock+1);
 		Next ();
 		PlayerPrefs.SetInt ("levelunlock3",levelunlock + 1);

@@ -379,7 +379,7 @@ public class TimeLaps : MonoBehaviour
         {
             case ShowResult.Finished:
 
-                unlock_Car();
+                unlock_Level();
                 break;
             case ShowResult.Skipped:
                 break;
@@ -396,7 +396,7 @@ public class TimeLaps : MonoBehaviour
     /// <summary>
     /// Loads scene 4 and adds one to the stored "level" value.
     /// </summary>
-    void unlock_Car()
+    void unlock_Level()
     {
         Application.LoadLevel(4);
         PlayerPrefs.SetInt("level", PlayerPrefs.GetInt("level") + 1);
