@@ -45,11 +45,8 @@ public class AdmobAdListener : MonoBehaviour
         // The banner is built only on the first show call, at standard size in the top-left
         // corner.
         bannerView = new BannerView(admobBannerID, AdSize.Banner, AdPosition.TopLeft);
-        // Create an empty ad request.
-        AdRequest request = new AdRequest.Builder().Build();
-
-        // Load the banner with the request.
-        bannerView.LoadAd(request);
+        // Load the banner with an empty ad request.
+        bannerView.LoadAd(new AdRequest.Builder().Build());
         bannerView.OnAdLoaded += Banner_OnAdLoaded;
     }
 
@@ -91,8 +88,7 @@ public class AdmobAdListener : MonoBehaviour
         interstitial.OnAdClosed += Interstitial_OnAdClosed;
         interstitial.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
         interstitial.OnAdLoaded += Interstitial_OnAdLoaded;
-        AdRequest request = new AdRequest.Builder().Build();
-        interstitial.LoadAd(request);
+        interstitial.LoadAd(new AdRequest.Builder().Build());
     }
 
     /// <summary>

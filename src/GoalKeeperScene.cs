@@ -575,8 +575,7 @@ public class GoalKeeperScene : MonoBehaviour {
 	{
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
-			var options = new ShowOptions {resultCallback = HandleShowResult};
-			Advertisement.Show("rewardedVideo", options);
+			Advertisement.Show("rewardedVideo", new ShowOptions {resultCallback = HandleShowResult});
 		}
 		else
 		{

@@ -219,8 +219,7 @@ public class LevelSelection : MonoBehaviour {
 		rewardMode = a;
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
-			var options = new ShowOptions {resultCallback = HandleShowResult};
-			Advertisement.Show("rewardedVideo", options);
+			Advertisement.Show("rewardedVideo", new ShowOptions {resultCallback = HandleShowResult});
 		}
 		else
 		{

@@ -155,8 +155,7 @@ public class LevelSelection2 : MonoBehaviour {
 	{
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
-			var options = new ShowOptions {resultCallback = HandleShowResult};
-			Advertisement.Show("rewardedVideo", options);
+			Advertisement.Show("rewardedVideo", new ShowOptions {resultCallback = HandleShowResult});
 		}
 		else
 		{

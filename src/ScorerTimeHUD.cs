@@ -22,7 +22,6 @@ public class ScorerTimeHUD : MonoBehaviour {
         int total_millis = (int)(timeMatch * 100f);
         minutes = total_millis / 6000;
         seconds = (total_millis % 6000) / 100;
-        string txt = string.Format("{0:00}:{1:00}" , minutes , seconds);
-        GetComponent<Text>().text = txt;
+        GetComponent<Text>().text = string.Format("{0:00}:{1:00}" , minutes , seconds);
     }
 }

@@ -364,8 +364,7 @@ public class TimeLaps : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            var options = new ShowOptions { resultCallback = HandleShowResult };
-            Advertisement.Show("rewardedVideo", options);
+            Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = HandleShowResult });
         }
         else
         {
