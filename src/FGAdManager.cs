@@ -61,11 +61,11 @@ public class FGAdManager : MonoBehaviour
         // The "video" placement is shown only when it is ready; otherwise the call does nothing.
         if (Advertisement.IsReady("video"))
         {
-            Advertisement.Show("video", new ShowOptions { resultCallback = HandelResult });
+            Advertisement.Show("video", new ShowOptions { resultCallback = HandleShowResult });
         }
     }
 
-    void HandelResult(ShowResult result)
+    void HandleShowResult(ShowResult result)
     {
         switch (result)
         {
