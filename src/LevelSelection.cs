@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Menu for the level and versus modes; it unlocks buttons from saved progress and loads the match
-/// scene.
+/// Menu for the level, versus and time modes; it unlocks buttons from saved progress and loads the
+/// keeper round.
 /// </summary>
 public class LevelSelection : MonoBehaviour {
 
